@@ -14,11 +14,11 @@ public class CheckPointForSplitScreen : MonoBehaviour {
         // The match is exact and case sensitive.
         if ("Player 1".CompareTo(playerTag) == 0)
         {
-            SplitScreenCheckPointManager.GetInstance().setCheckpoint(OuyaPlayer.OuyaPlayer1, transform.position);
+            SplitScreenCheckPointManager.GetInstance().setCheckpoint(OuyaPlayer.player1, transform.position);
         }
         else if("Player 2".CompareTo(playerTag) == 0)
         {
-            SplitScreenCheckPointManager.GetInstance().setCheckpoint(OuyaPlayer.OuyaPlayer2, transform.position);
+            SplitScreenCheckPointManager.GetInstance().setCheckpoint(OuyaPlayer.player2, transform.position);
         }
     }
 }

@@ -162,7 +162,7 @@ public class PlatformController : MonoBehaviour {
 
 				// Stick force is scaled by deflection, and keyboard and stick are checked
 				// separately, so both held add both forces in the same frame.
-				float axis = OuyaInput.GetAxis(OuyaAxis.LX, player);
+				float axis = OuyaInput.GetAxis(OuyaAxis.LS_X, player);
 				if (axis > 0) {
 					isMovingLeftOrRight = true;
 					if (rigidbody.velocity.x <= maxHorzSpeed && !CheckIfTouchingWall(Vector3.right)) {
@@ -188,13 +188,13 @@ public class PlatformController : MonoBehaviour {
 			else if (player == OuyaPlayer.player2) {
 				// Player 2 treats any stick deflection as a full key press, with no proportional
 				// scaling.
-				if (Input.GetKey(KeyCode.D) || OuyaInput.GetAxis(OuyaAxis.LX, player) > 0) {
+				if (Input.GetKey(KeyCode.D) || OuyaInput.GetAxis(OuyaAxis.LS_X, player) > 0) {
 					isMovingLeftOrRight = true;
 					if (rigidbody.velocity.x <= maxHorzSpeed && !CheckIfTouchingWall(Vector3.right)) {
 						moveRight();
 					}
 				}
-				if (Input.GetKey(KeyCode.A) || OuyaInput.GetAxis(OuyaAxis.LX, player) < 0) {
+				if (Input.GetKey(KeyCode.A) || OuyaInput.GetAxis(OuyaAxis.LS_X, player) < 0) {
 					isMovingLeftOrRight = true;
 					if (rigidbody.velocity.x >= -maxHorzSpeed && !CheckIfTouchingWall(Vector3.left)) {
 						moveLeft();
