@@ -380,6 +380,7 @@ public class PlatformController : MonoBehaviour {
 	}
 
 	public void CopyFromResizeInfo(CheckPointManager.ResizeInfo resizeInfo) {
+		iTween.Stop(gameObject);
 		transform.localScale = resizeInfo.localScale;
 		// Expects uniform x/y scale; if they differ, x and y are averaged and z is kept.
 		if (transform.localScale.x != transform.localScale.y) {
