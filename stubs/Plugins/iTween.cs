@@ -40,14 +40,11 @@ public class iTween : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves the world position to "position", or only along the axes given as "x", "y", "z".
+	/// Moves the world position.
 	/// </summary>
 	public static void MoveTo(GameObject target, Hashtable args) {
-		Launch(target, args, "move", (tween, a) => {
-			Vector3 from = Vector3.zero;
-			tween.begin = () => from = target.transform.position;
-			tween.apply = t => target.transform.position = Towards(from, a, "position", t);
-		});
+		Launch(target, args, "move", (tween, a) =>
+			tween.Towards(a, "position", () => target.transform.position, v => target.transform.position = v));
 	}
 
 	public static void ScaleTo(GameObject target, Vector3 scale, float time) {
@@ -55,11 +52,8 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void ScaleTo(GameObject target, Hashtable args) {
-		Launch(target, args, "scale", (tween, a) => {
-			Vector3 from = Vector3.zero;
-			tween.begin = () => from = target.transform.localScale;
-			tween.apply = t => target.transform.localScale = Towards(from, a, "scale", t);
-		});
+		Launch(target, args, "scale", (tween, a) =>
+			tween.Towards(a, "scale", () => target.transform.localScale, v => target.transform.localScale = v));
 	}
 
 	public static void ColorTo(GameObject target, Color color, float time) {
@@ -222,15 +216,22 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	private static Vector3 Towards(Vector3 from, Hashtable a, string whole, float t) {
-		Vector3 to = a.ContainsKey(whole) ? (Vector3)a[whole] : from;
-		string[] axes = { "x", "y", "z" };
-		for (int i = 0; i < 3; i++) {
-			if (a.ContainsKey(axes[i])) {
-				to[i] = Number(a[axes[i]]);
+	/// <summary>
+	/// Tweens a vector to the whole value given, or only along the axes given as "x", "y", "z".
+	/// </summary>
+	private void Towards(Hashtable a, string whole, Func<Vector3> get, Action<Vector3> set) {
+		Vector3 from = Vector3.zero, to = Vector3.zero;
+		begin = () => {
+			from = get();
+			to = a.ContainsKey(whole) ? (Vector3)a[whole] : from;
+			string[] axes = { "x", "y", "z" };
+			for (int i = 0; i < 3; i++) {
+				if (a.ContainsKey(axes[i])) {
+					to[i] = Number(a[axes[i]]);
+				}
 			}
-		}
-		return Vector3.Lerp(from, to, t);
+		};
+		apply = t => set(Vector3.Lerp(from, to, t));
 	}
 
 	private static Hashtable Lower(Hashtable given) {
