@@ -34,6 +34,7 @@ public class CameraStarDifferenceRotation : MonoBehaviour {
 		
 		if(diff == 0) {
 			targetZAngle = 0.0f;
+			Physics.gravity = normalGravity;
 		}
 		
 		else {
@@ -46,8 +47,7 @@ public class CameraStarDifferenceRotation : MonoBehaviour {
 			
 			targetZAngle = sign * (power)*angleRatio;
 			
-			// Gravity is turned five times the camera tilt; at a tie it is left as last set, not
-			// reset.
+			// Gravity is turned five times the camera tilt; a tie puts it back to normal.
 			Physics.gravity = Quaternion.Euler(0, 0, targetZAngle*moddedGravityMultiplier ) * normalGravity;
 		}
 		

@@ -27,6 +27,11 @@ public class CameraWidthResizeWithPlanes : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		// The planes start where they were placed and widen from there.
+		targetPlaneLeftX = planeLeft.transform.localPosition.x;
+		targetPlaneRightX = planeRight.transform.localPosition.x;
+		targetSlowLeftX = slowPlaneLeft.transform.localPosition.x;
+		targetSlowRightX = slowPlaneRight.transform.localPosition.x;
 	}
 	
 	// Update is called once per frame

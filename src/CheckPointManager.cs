@@ -115,6 +115,8 @@ public class CheckPointManager : MonoBehaviour {
 
 		// Rope joints are tagged after a delay rather than here.
 		Invoke("UpdateAllRopeJoints", 1.0f);
+		// A cut from an earlier load of a level does not carry over to this one.
+		CutTheRope.isRopeCut = false;
 	}
 
 	void Update() {

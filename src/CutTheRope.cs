@@ -11,7 +11,7 @@ public class CutTheRope : MonoBehaviour {
 	/// 
 	/// Wait time before fades - in level 2, basically waits till the players go off screen and checks for that apparently.
 	/// </summary>
-	private static bool isRopeCut = false;
+	public static bool isRopeCut = false;
 	public float waitBeforeCameraFades;
 
 	// Use this for initialization
@@ -29,7 +29,7 @@ public class CutTheRope : MonoBehaviour {
 		// Check if rope not already cut and is colliding with the "Rope Cutter" game object which is on the cutter.
 		int ropeLayer = LayerMask.NameToLayer("Rope");
 		// isRopeCut is static, so the first cut on any joint blocks cutting from every other
-		// joint.
+		// joint until CheckPointManager starts with the next level load.
 		if (!isRopeCut && col.gameObject.name.CompareTo("Rope Cutter") == 0) {
 			Debug.Log("cutting rope");
 			isRopeCut = true;

@@ -102,41 +102,40 @@ public class MainMenuController : MonoBehaviour
         // frame.
         OuyaInput.UpdateControllers();
 
-        // Keyboard for debug
-        if (allowKeyboard)
+        // Keyboard for debug: keys count only while allowKeyboard is set, controller buttons always
         {
             // Menu Select
             if (isMainMenu || (!isMainMenu && isPaused))
             {
                 // Player 1
-                if (Input.GetKeyDown(KeyCode.UpArrow))
+                if (allowKeyboard && Input.GetKeyDown(KeyCode.UpArrow))
                     SelectPrev();
-                if (Input.GetKeyDown(KeyCode.DownArrow))
+                if (allowKeyboard && Input.GetKeyDown(KeyCode.DownArrow))
                     SelectNext();
                 // Player 1 confirms with Z or the O button; the same list serves both players, so
                 // either can act on the shared selection.
-                if (Input.GetKeyDown(KeyCode.Z) || OuyaInput.GetButtonDown(OuyaButton.O, p1))
+                if ((allowKeyboard && Input.GetKeyDown(KeyCode.Z)) || OuyaInput.GetButtonDown(OuyaButton.O, p1))
                     MenuItems[selectStatus].GetComponent<MenuObject>().OnEnter();
 
                 // Player 2
-                if (Input.GetKeyDown(KeyCode.W))
+                if (allowKeyboard && Input.GetKeyDown(KeyCode.W))
                     SelectPrev();
-                if (Input.GetKeyDown(KeyCode.S))
+                if (allowKeyboard && Input.GetKeyDown(KeyCode.S))
                     SelectNext();
-                if (Input.GetKeyDown(KeyCode.X) || OuyaInput.GetButtonDown(OuyaButton.O, p2))
+                if ((allowKeyboard && Input.GetKeyDown(KeyCode.X)) || OuyaInput.GetButtonDown(OuyaButton.O, p2))
                     MenuItems[selectStatus].GetComponent<MenuObject>().OnEnter();
             }
 
             // main menu pause
             // Player 2
-            if ( Input.GetKeyDown(KeyCode.Space) || OuyaInput.GetButtonDown(OuyaButton.MENU, p2))
+            if ( (allowKeyboard && Input.GetKeyDown(KeyCode.Space)) || OuyaInput.GetButtonDown(OuyaButton.MENU, p2))
             {
                 // The main menu has no pause state, so the menu button does nothing there.
                 if (!isMainMenu)
                     OnPauseMenuCalled();
             }
             // Player 1
-            if (Input.GetKeyDown(KeyCode.KeypadEnter) || OuyaInput.GetButtonDown(OuyaButton.MENU, p1))
+            if ((allowKeyboard && Input.GetKeyDown(KeyCode.KeypadEnter)) || OuyaInput.GetButtonDown(OuyaButton.MENU, p1))
             {
                 if (!isMainMenu)
                     OnPauseMenuCalled();

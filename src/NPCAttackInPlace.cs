@@ -72,9 +72,9 @@ public class NPCAttackInPlace : NPCBehavior
         else if (state == State.Walking)
         {
             Vector3 pos = transform.position;
-            float halftMag = maxMovementDistance * Time.deltaTime;
-            // Moves toward home by at most maxMovementDistance * deltaTime this frame, e.g. 5 *
-            // 0.02 = 0.1 units.
+            float halftMag = moveBackSpeed * Time.deltaTime;
+            // Moves toward home by at most moveBackSpeed * deltaTime this frame, e.g. 5 * 0.02 =
+            // 0.1 units.
             pos.x = Mathf.Clamp(originalXPos, pos.x - halftMag, pos.x + halftMag);
             transform.position = pos;
 

@@ -141,11 +141,10 @@ public class PlatformController : MonoBehaviour {
 		isMovingLeftOrRight = false;
 		OuyaInput.UpdateControllers();
 
-		// Controller reads are also inside this block, so with allowKeyboard false no input is
-		// read at all.
-		if (allowKeyboard) {
+		// Keys count only while allowKeyboard is set; controller reads always do.
+		{
 			if (player == OuyaPlayer.player1) {
-				if (Input.GetKey(KeyCode.RightArrow)) {
+				if (allowKeyboard && Input.GetKey(KeyCode.RightArrow)) {
 					isMovingLeftOrRight = true;
 					// The cap is checked before pushing, so force is withheld only once speed is
 					// already past maxHorzSpeed and one frame can overshoot it.
@@ -153,7 +152,7 @@ public class PlatformController : MonoBehaviour {
 						moveRight();
 					}
 				}
-				if (Input.GetKey(KeyCode.LeftArrow)) {
+				if (allowKeyboard && Input.GetKey(KeyCode.LeftArrow)) {
 					isMovingLeftOrRight = true;
 					if (rigidbody.velocity.x >= -maxHorzSpeed && !CheckIfTouchingWall(Vector3.left)) {
 						moveLeft();
@@ -176,36 +175,36 @@ public class PlatformController : MonoBehaviour {
 					}
 				}
 
-				if (Input.GetKeyDown(KeyCode.UpArrow) || OuyaInput.GetButtonDown(OuyaButton.O, player)) {
+				if ((allowKeyboard && Input.GetKeyDown(KeyCode.UpArrow)) || OuyaInput.GetButtonDown(OuyaButton.O, player)) {
 					if (canJump) {
 						jump();
 					}
 				}
-				if (Input.GetKeyDown(KeyCode.Z) || OuyaInput.GetButtonDown(OuyaButton.A, player)) {
+				if ((allowKeyboard && Input.GetKeyDown(KeyCode.Z)) || OuyaInput.GetButtonDown(OuyaButton.A, player)) {
 					instantPull();
 				}
 			}
 			else if (player == OuyaPlayer.player2) {
 				// Player 2 treats any stick deflection as a full key press, with no proportional
 				// scaling.
-				if (Input.GetKey(KeyCode.D) || OuyaInput.GetAxis(OuyaAxis.LS_X, player) > 0) {
+				if ((allowKeyboard && Input.GetKey(KeyCode.D)) || OuyaInput.GetAxis(OuyaAxis.LS_X, player) > 0) {
 					isMovingLeftOrRight = true;
 					if (rigidbody.velocity.x <= maxHorzSpeed && !CheckIfTouchingWall(Vector3.right)) {
 						moveRight();
 					}
 				}
-				if (Input.GetKey(KeyCode.A) || OuyaInput.GetAxis(OuyaAxis.LS_X, player) < 0) {
+				if ((allowKeyboard && Input.GetKey(KeyCode.A)) || OuyaInput.GetAxis(OuyaAxis.LS_X, player) < 0) {
 					isMovingLeftOrRight = true;
 					if (rigidbody.velocity.x >= -maxHorzSpeed && !CheckIfTouchingWall(Vector3.left)) {
 						moveLeft();
 					}
 				}
-				if (Input.GetKeyDown(KeyCode.W) || OuyaInput.GetButtonDown(OuyaButton.O, player)) {
+				if ((allowKeyboard && Input.GetKeyDown(KeyCode.W)) || OuyaInput.GetButtonDown(OuyaButton.O, player)) {
 					if (canJump) {
 						jump();
 					}
 				}
-				if (Input.GetKeyDown(KeyCode.X) || OuyaInput.GetButtonDown(OuyaButton.A, player)) {
+				if ((allowKeyboard && Input.GetKeyDown(KeyCode.X)) || OuyaInput.GetButtonDown(OuyaButton.A, player)) {
 					instantPull();
 				}
 			}

@@ -20,6 +20,10 @@ public class StarManager : MonoBehaviour {
 	/// show them again.
 	/// </summary>
 	private List<StarScript> starsSinceLastCheckpoint = new List<StarScript>();
+	/// <summary>
+	/// Who each star in that list was credited to by the per-player AddStar.
+	/// </summary>
+	private Dictionary<StarScript, OuyaPlayer> creditedPlayers = new Dictionary<StarScript, OuyaPlayer>();
 
 	// Use this for initialization
 	void Start () {
@@ -45,6 +49,7 @@ public class StarManager : MonoBehaviour {
 	/// </summary>
 	public void AddStar(OuyaPlayer player, StarScript script) {
 		starsSinceLastCheckpoint.Add(script);
+		creditedPlayers[script] = player;
 		// Both sounds share one AudioSource, so a new sound cuts off the one playing.
 		audio.clip = ding;
 		audio.Play();
@@ -86,18 +91,29 @@ public class StarManager : MonoBehaviour {
 	public void ResetTempStarList() {
 		// Clearing keeps the listed stars for good, since a later respawn can no longer undo them.
 		starsSinceLastCheckpoint.Clear();
+		creditedPlayers.Clear();
 	}
 
 	/// <summary>
-	/// Subtracts each star by type, re-enables it, then clears the list. Combined stars are neither
-	/// subtracted nor re-enabled. Scoreboard texts are not refreshed here.
+	/// Subtracts each star from the player it was credited to, else by type, re-enables it, then
+	/// clears the list. Combined stars scored by type are neither subtracted nor re-enabled.
+	/// Scoreboard texts are not refreshed here.
 	/// </summary>
 	public void ResetStarsAfterRespawn() {
 		if (starsSinceLastCheckpoint.Count <= 0) {
 			return;
 		}
 		foreach (StarScript script in starsSinceLastCheckpoint) {
-			if (script.starType == StarTypes.Star) {
+			OuyaPlayer creditedPlayer;
+			if (creditedPlayers.TryGetValue(script, out creditedPlayer)) {
+				if (creditedPlayer == OuyaPlayer.player1) {
+					player1Score--;
+				}
+				else if (creditedPlayer == OuyaPlayer.player2) {
+					player2Score--;
+				}
+			}
+			else if (script.starType == StarTypes.Star) {
 				numOfStars--;
 			}
 			else if (script.starType == StarTypes.Player1Star) {
@@ -112,6 +128,7 @@ public class StarManager : MonoBehaviour {
 			script.Enable();
 		}
 		starsSinceLastCheckpoint.Clear();
+		creditedPlayers.Clear();
 	}
 	
 	public void PlayWrongStarSound() {

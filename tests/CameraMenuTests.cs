@@ -75,6 +75,9 @@ public class CameraMenuTests {
 		for (int i = 0; i < 12; i++) {
 			(w[i] = new GameObject("Plane")).AddComponent<GUITexture>();
 		}
+		// The left planes are placed at -0.05 and start from there
+		w[0].transform.localPosition = new Vector3(-0.05f, 0, 0);
+		w[2].transform.localPosition = new Vector3(-0.05f, 0, 0);
 		var planes = cam.gameObject.AddComponent<CameraWidthResizeWithPlanes>();
 		(planes.starManager, planes.planeLeft, planes.planeRight, planes.slowPlaneLeft, planes.slowPlaneRight) = (stars, w[0], w[1], w[2], w[3]);
 		var abs = main.gameObject.AddComponent<CameraWidthResizeWithPlanesAbsolute>();
@@ -90,14 +93,14 @@ public class CameraMenuTests {
 		Engine.Step(45);
 		Assert.Equal(0.63f, cam.rect.width, 3);
 		Assert.Equal(0.185f, cam.rect.x, 3);
-		Assert.Equal(-0.0003f, w[0].transform.localPosition.x, 5);
-		Assert.Equal(0f, w[2].transform.localPosition.x);
+		Assert.Equal(-0.0503f, w[0].transform.localPosition.x, 5);
+		Assert.Equal(-0.05f, w[2].transform.localPosition.x, 5);
 		Assert.Equal(0.285f, w[8].transform.position.x, 3);
 		// The view is 2 x 5 x 16/9 wide: viewport 0.715 lies 3.82 right of the centre
 		Assert.Equal(3.82f, w[5].transform.position.x, 2);
 		// The back planes follow a second later
 		Engine.Step(300);
-		Assert.Equal(-0.0003f, w[2].transform.localPosition.x, 5);
+		Assert.Equal(-0.0503f, w[2].transform.localPosition.x, 5);
 		Assert.Equal(0.715f, w[11].transform.position.x, 3);
 		// The background follows a camera change beyond 0.2, not a smaller one
 		main.orthographicSize = 5.1f;
@@ -130,6 +133,11 @@ public class CameraMenuTests {
 		}
 		Engine.Step(150);
 		Assert.Equal(2.5f, cam.transform.eulerAngles.z, 2);
+		// A tie levels the camera and gravity
+		Star(stars, p1, StarTypes.Player1Star);
+		Engine.Step(150);
+		Assert.Equal(0f, cam.transform.eulerAngles.z, 2);
+		Assert.True(Physics.gravity == new Vector3(0, -9.81f, 0));
 	}
 
 	// Level 3's rig: a camera on each player and the control script.
@@ -429,7 +437,12 @@ public class CameraMenuTests {
 		Assert.Equal("Level 2", Application.loadedLevelName);
 		MainMenu();
 		Engine.Step(1);
+		// With the debug keys off, keys do nothing and the controller still enters
+		MainMenuController.allowKeyboard = false;
 		Keys(KeyCode.Z);
+		Assert.Equal("Level 2", Application.loadedLevelName);
+		Press(OuyaButton.O, OuyaPlayer.player1);
+		MainMenuController.allowKeyboard = true;
 		Assert.Equal("Level 1", Application.loadedLevelName);
 	}
 

@@ -79,6 +79,11 @@ public class ObjectTests {
 		Assert.True(only1.renderer.enabled && only2.collider.enabled);
 		Assert.False(star.renderer.enabled || both.renderer.enabled);
 		Assert.False(icon.guiTexture.enabled);
+		// A star credited to a player is taken back from that player
+		m.player2ScoreBoard = b2;
+		m.AddStar(OuyaPlayer.player2, star);
+		m.ResetStarsAfterRespawn();
+		Assert.Equal((1, 0, 1), (m.numOfStars, m.player1Score, m.player2Score));
 	}
 
 	static Button Press(Button.ButtonType type, float x, Transform platform) {
@@ -142,37 +147,39 @@ public class ObjectTests {
 
 	[Fact]
 	public void CutterSplitsRopeOnce() {
-		Scene.New();
-		Scene.Floor();
-		var (p1, p2) = Scene.Players();
-		Stars();
-		GameObject go = new GameObject("CheckPointManager");
-		go.AddComponent<AudioSource>();
-		CheckPointManager cp = go.AddComponent<CheckPointManager>();
-		cp.ropeStart = GameObject.Find("Rope").transform;
-		cp.ropeEnd = GameObject.Find("Rope_End").transform;
-		cp.player1 = p1.transform;
-		cp.player2 = p2.transform;
-		cp.ropeCut = new AudioClip();
-		Engine.Step(55); // joints get CutTheRope after 1 s
-		// Joints at x 1.05, 1.5, 1.95: the blade touches the middle one from above.
-		GameObject cutter = Scene.Box("Rope Cutter", new Vector3(1.5f, 0.8f, 0), Vector3.one * 0.2f);
-		Engine.Step(1);
-		Rigidbody left = p1.hingeJoint.connectedBody, right = p2.hingeJoint.connectedBody;
-		Assert.Equal(("Rope", "Rope_End"), (left.name, right.name));
-		At(0.6f, 0.5f, left.transform);
-		At(2.4f, 0.5f, right.transform);
-		At(1.5f, 0.5f, GameObject.Find("RopeEnd1").transform);
-		Assert.Equal((7000, 7000), (p1.jumpingForce, p2.jumpingForce));
-		Assert.Same(cp.ropeCut, cp.audio.clip);
-		Assert.True(cp.audio.isPlaying);
-		// Only once: a joint of the new rope touching the blade cuts nothing.
-		Engine.Step(70);
-		Assert.NotNull(GameObject.Find("Jnt_1").GetComponent<CutTheRope>());
-		cutter.transform.position = new Vector3(1.95f, 0.8f, 0);
-		Engine.Step(50);
-		Assert.Same(left, p1.hingeJoint.connectedBody);
-		Assert.Same(right, p2.hingeJoint.connectedBody);
+		for (int load = 0; load < 2; load++) { // a reloaded level cuts again
+			Scene.New();
+			Scene.Floor();
+			var (p1, p2) = Scene.Players();
+			Stars();
+			GameObject go = new GameObject("CheckPointManager");
+			go.AddComponent<AudioSource>();
+			CheckPointManager cp = go.AddComponent<CheckPointManager>();
+			cp.ropeStart = GameObject.Find("Rope").transform;
+			cp.ropeEnd = GameObject.Find("Rope_End").transform;
+			cp.player1 = p1.transform;
+			cp.player2 = p2.transform;
+			cp.ropeCut = new AudioClip();
+			Engine.Step(55); // joints get CutTheRope after 1 s
+			// Joints at x 1.05, 1.5, 1.95: the blade touches the middle one from above.
+			GameObject cutter = Scene.Box("Rope Cutter", new Vector3(1.5f, 0.8f, 0), Vector3.one * 0.2f);
+			Engine.Step(1);
+			Rigidbody left = p1.hingeJoint.connectedBody, right = p2.hingeJoint.connectedBody;
+			Assert.Equal(("Rope", "Rope_End"), (left.name, right.name));
+			At(0.6f, 0.5f, left.transform);
+			At(2.4f, 0.5f, right.transform);
+			At(1.5f, 0.5f, GameObject.Find("RopeEnd1").transform);
+			Assert.Equal((7000, 7000), (p1.jumpingForce, p2.jumpingForce));
+			Assert.Same(cp.ropeCut, cp.audio.clip);
+			Assert.True(cp.audio.isPlaying);
+			// Only once: a joint of the new rope touching the blade cuts nothing.
+			Engine.Step(70);
+			Assert.NotNull(GameObject.Find("Jnt_1").GetComponent<CutTheRope>());
+			cutter.transform.position = new Vector3(1.95f, 0.8f, 0);
+			Engine.Step(50);
+			Assert.Same(left, p1.hingeJoint.connectedBody);
+			Assert.Same(right, p2.hingeJoint.connectedBody);
+		}
 	}
 
 	[Fact]

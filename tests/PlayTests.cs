@@ -41,10 +41,15 @@ public class PlayTests {
 		Scene.Floor();
 		var (p1, p2) = Scene.Players(0, 10);
 		Engine.Step(10);
-		// The stick: player 1 by deflection, player 2 at full force for any tilt.
+		// The stick: player 1 by deflection, player 2 at full force for any tilt. It still
+		// counts with the debug keys off, and a held key then does not.
+		PlatformController.allowKeyboard = false;
+		Input.SetKey(KeyCode.LeftArrow, true);
 		OuyaInput.SetAxis(OuyaAxis.LS_X, OuyaPlayer.player1, 0.5f);
 		OuyaInput.SetAxis(OuyaAxis.LS_X, OuyaPlayer.player2, -0.5f);
 		Engine.Step(1);
+		PlatformController.allowKeyboard = true;
+		Input.SetKey(KeyCode.LeftArrow, false);
 		OuyaInput.SetAxis(OuyaAxis.LS_X, OuyaPlayer.player1, 0);
 		OuyaInput.SetAxis(OuyaAxis.LS_X, OuyaPlayer.player2, 0);
 		Assert.Equal(0.1f, p1.rigidbody.velocity.x, 3);
