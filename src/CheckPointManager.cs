@@ -331,14 +331,14 @@ public class CheckPointManager : MonoBehaviour {
 	public void UpdateAllRopeJoints() {
 		Debug.Log("updating all rope joints");
 		GameObject joint;
-		LayerMask ropeLayer = (LayerMask) LayerMask.NameToLayer("Rope");
+		LayerMask ropeLayer = LayerMask.NameToLayer("Rope");
 		// Walks Jnt_1, Jnt_2, … and stops at the first name not found, so only a numbering that
 		// runs unbroken from 1 is covered. Each pass adds another CutTheRope to every joint it
 		// finds.
 		for (int i = 1; ; i++) {
 			joint = GameObject.Find("Jnt_" + i);
 			if (joint != null) {
-				joint.layer =  (int)ropeLayer;
+				joint.layer = ropeLayer;
 				joint.AddComponent<CutTheRope>();
 			}
 			else

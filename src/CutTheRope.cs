@@ -43,7 +43,7 @@ public class CutTheRope : MonoBehaviour {
 			leftRope.SetActive(false);
 			rightRope.SetActive(false);
 			
-			CheckPointManager cpManager = (GameObject.Find("CheckPointManager")).GetComponent<CheckPointManager>();
+			CheckPointManager cpManager = GameObject.Find("CheckPointManager").GetComponent<CheckPointManager>();
 			cpManager.PlayRopeCutSound();
 			
 			// Copy and paste all the settings over - cut function in QuickRope pluginn taken out because it doesnt work

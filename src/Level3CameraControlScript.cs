@@ -56,8 +56,8 @@ public class Level3CameraControlScript : MonoBehaviour {
 		player1CameraScript = player1Camera.GetComponent<SinglePlayerCamera>();
 		player2CameraScript = player2Camera.GetComponent<SinglePlayerCamera>();
 
-		player1Script = player1CameraScript.objectToFollow.GetComponent<PlatformController>() as PlatformController;
-		player2Script = player2CameraScript.objectToFollow.GetComponent<PlatformController>() as PlatformController;
+		player1Script = player1CameraScript.objectToFollow.GetComponent<PlatformController>();
+		player2Script = player2CameraScript.objectToFollow.GetComponent<PlatformController>();
 
 		// disable the starting of camera2
 		TurnOffCamera2();

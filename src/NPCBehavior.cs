@@ -18,9 +18,9 @@ public class NPCBehavior : MonoBehaviour {
     /// character never moves.
     /// </summary>
     public void Start() {
-        moveForceOnGround = new Vector3((float)moveMagOnGround, 0.0f, 0.0f);
-        moveForceInAir = new Vector3((float)moveMagInAir, 0.0f, 0.0f);
-        jumpForce = new Vector3((float)0.0, (float)jumpMag, 0.0f);    
+        moveForceOnGround = new Vector3(moveMagOnGround, 0.0f, 0.0f);
+        moveForceInAir = new Vector3(moveMagInAir, 0.0f, 0.0f);
+        jumpForce = new Vector3(0.0f, jumpMag, 0.0f);    
     }
 
     // Update is called once per frame

@@ -29,7 +29,7 @@ public class NPCFollowerMoveOutSadly : NPCBehavior {
                 // Pushing allows a little over the normal cap, up to maxHorzSpeed + 2.
                 if (rigidbody.velocity.x < maxHorzSpeed + 2)
                 {
-                    gameObject.rigidbody.AddForce(new Vector3((float)30000 * Time.deltaTime, 0.0f, 0.0f));
+                    gameObject.rigidbody.AddForce(new Vector3(30000f * Time.deltaTime, 0.0f, 0.0f));
                 }
             }
         }

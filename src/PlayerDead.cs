@@ -22,13 +22,13 @@ public class PlayerDead : MonoBehaviour {
 		string playerName = collision.gameObject.name;
 		// Matches by exact object name; any other object is ignored.
 		if ("Player 1".CompareTo(playerName) == 0) {
-			((SplitScreenCheckPointManager.GetInstance().player1).gameObject.GetComponent<PlatformController>()).DisablePlayerControl();
+			SplitScreenCheckPointManager.GetInstance().player1.gameObject.GetComponent<PlatformController>().DisablePlayerControl();
 			iTween.Stop(SplitScreenCheckPointManager.GetInstance().player1.gameObject);
 			// Control stays off and tweens stay stopped during the 0.5 s before the reset.
 			Invoke("ResetPlayerOne", 0.5f);
 		}
 		else if ("Player 2".CompareTo(playerName) == 0){
-			((SplitScreenCheckPointManager.GetInstance().player2).gameObject.GetComponent<PlatformController>()).DisablePlayerControl();
+			SplitScreenCheckPointManager.GetInstance().player2.gameObject.GetComponent<PlatformController>().DisablePlayerControl();
 			iTween.Stop(SplitScreenCheckPointManager.GetInstance().player2.gameObject);
 			Invoke("ResetPlayerTwo", 0.5f);
 		}
@@ -37,11 +37,11 @@ public class PlayerDead : MonoBehaviour {
 	private void ResetPlayerOne() {
 		// ResetPlayersPos only starts the fade; the move happens when the fade calls back.
 		checkPointManager.ResetPlayersPos(OuyaPlayer.player1);
-		(SplitScreenCheckPointManager.GetInstance().player1).gameObject.GetComponent<PlatformController>().EnablePlayerControl();
+		SplitScreenCheckPointManager.GetInstance().player1.gameObject.GetComponent<PlatformController>().EnablePlayerControl();
 	}
 
 	private void ResetPlayerTwo() {
 		checkPointManager.ResetPlayersPos(OuyaPlayer.player2);
-		(SplitScreenCheckPointManager.GetInstance().player2).gameObject.GetComponent<PlatformController>().EnablePlayerControl();
+		SplitScreenCheckPointManager.GetInstance().player2.gameObject.GetComponent<PlatformController>().EnablePlayerControl();
 	}
 }
