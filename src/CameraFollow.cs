@@ -149,7 +149,7 @@ public class CameraFollow : MonoBehaviour {
 	
 	public static void FadeInCameraFromBlack(float timeTofade, float waitBeforeCameraFadesIn) {
 		
-		GameObject cameraObj = iTween.CameraFadeAdd();
+		iTween.CameraFadeAdd();
 		// Fades the overlay amount back to zero after the delay.
 		iTween.CameraFadeTo(iTween.Hash("amount", 0, "time", timeTofade, "delay", waitBeforeCameraFadesIn));		
 	}

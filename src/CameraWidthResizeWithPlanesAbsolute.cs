@@ -92,12 +92,11 @@ public class CameraWidthResizeWithPlanesAbsolute : MonoBehaviour {
 		Vector3 p = new Vector3(xPositionRatio, 0.0f, 0.0f);
 		// Converts viewport x to world x at viewport y 0 and depth 0; y is then set to the
 		// camera's y.
-		Vector3 eulerAngles = mainCamera.ViewportToWorldPoint(p);
-		float floatXPos = eulerAngles.x;
+		Vector3 worldPoint = mainCamera.ViewportToWorldPoint(p);
 		
 		Vector3 pos = t.position;
 		
-		pos.x = floatXPos;
+		pos.x = worldPoint.x;
 		pos.y = mainCamera.transform.position.y;
 		
 		t.position = pos;

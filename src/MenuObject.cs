@@ -61,20 +61,14 @@ public class MenuObject : MonoBehaviour
     public virtual void OnDisable()
     {
         isEnabled = false;
-        if (!isEnabled)
-        {
-            // Zero duration makes the grey tint immediate.
-            iTween.ColorTo(this.gameObject, Color.grey, 0f);
-        }
+        // Zero duration makes the grey tint immediate.
+        iTween.ColorTo(this.gameObject, Color.grey, 0f);
     }
 
     public virtual void OnEnable()
     {
         isEnabled = true;
-        if (isEnabled)
-        {
-            iTween.ColorTo(this.gameObject, Color.white, 0f);
-        }
+        iTween.ColorTo(this.gameObject, Color.white, 0f);
     }
 
     public virtual void SetVisible(bool visible)

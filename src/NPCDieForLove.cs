@@ -28,14 +28,11 @@ public class NPCDieForLove : MonoBehaviour {
         {
             if (collider.gameObject.layer == LayerMask.NameToLayer("Player"))
             {
-                GameObject loverC;
                 if (collider.name == "LoverA")
                 {
-                    loverC = loverB;
-
                     if (!isDeadForLove)
                     {
-                        LoverJump(loverC);
+                        LoverJump(loverB);
                     }
                     else
                     {
@@ -45,11 +42,9 @@ public class NPCDieForLove : MonoBehaviour {
                 }
                 else if (collider.name == "LoverB")
                 {
-                    loverC = loverA;
-
                     if (!isDeadForLove)
                     {
-                        LoverJump(loverC);
+                        LoverJump(loverA);
                     }
                     else
                     {

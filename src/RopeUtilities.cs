@@ -78,7 +78,6 @@ public class RopeUtilities {
     public static void RenameAllRopeJoints() {
         Debug.Log("renaming all rope joints");
         GameObject curJoint;
-        LayerMask layer = LayerMask.NameToLayer("Rope");
         int i = 1;
 
         do {
