@@ -9,14 +9,14 @@ public class CheckPointForSplitScreen : MonoBehaviour {
     void OnTriggerEnter(Collider collision)
     {
         // Goes by object name, not tag; any other name is ignored.
-        string playerTag = collision.gameObject.name;
+        string playerName = collision.gameObject.name;
 
         // The match is exact and case sensitive.
-        if ("Player 1".CompareTo(playerTag) == 0)
+        if ("Player 1".CompareTo(playerName) == 0)
         {
             SplitScreenCheckPointManager.GetInstance().setCheckpoint(OuyaPlayer.player1, transform.position);
         }
-        else if("Player 2".CompareTo(playerTag) == 0)
+        else if("Player 2".CompareTo(playerName) == 0)
         {
             SplitScreenCheckPointManager.GetInstance().setCheckpoint(OuyaPlayer.player2, transform.position);
         }

@@ -27,9 +27,9 @@ public class ColorChangeLinear : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Lerps and sets the color of the game object.
-		float distance = (followObject.transform.position.x - startX)/totalDistance;
+		float fraction = (followObject.transform.position.x - startX)/totalDistance;
 		// Color.Lerp clamps to 0..1. Example: start x 0, end x 10, follower at 2.5 gives 0.25;
 		// past either end the colour holds at that end's colour.
-		renderer.material.color = Color.Lerp(startColor, endColor, distance);
+		renderer.material.color = Color.Lerp(startColor, endColor, fraction);
 	}
 }

@@ -72,10 +72,10 @@ public class NPCAttackInPlace : NPCBehavior
         else if (state == State.Walking)
         {
             Vector3 pos = transform.position;
-            float halftMag = moveBackSpeed * Time.deltaTime;
+            float maxStep = moveBackSpeed * Time.deltaTime;
             // Moves toward home by at most moveBackSpeed * deltaTime this frame, e.g. 5 * 0.02 =
             // 0.1 units.
-            pos.x = Mathf.Clamp(originalXPos, pos.x - halftMag, pos.x + halftMag);
+            pos.x = Mathf.Clamp(originalXPos, pos.x - maxStep, pos.x + maxStep);
             transform.position = pos;
 
             curWalkingWait -= Time.deltaTime;

@@ -53,10 +53,10 @@ public class NPCHappyLovers : MonoBehaviour {
             // times its offset, e.g. 10 units gives 500.
             if (Mathf.Abs(loverC.transform.position.x - loverD.transform.position.x) > 16f)
             {
-                Vector3 VCtoD = (loverC.transform.position + loverD.transform.position) / 2;
+                Vector3 midPoint = (loverC.transform.position + loverD.transform.position) / 2;
 
-                loverC.rigidbody.AddForce(new Vector3(50.0f * (VCtoD.x - loverC.transform.position.x), 0.0f, 0.0f));
-                loverD.rigidbody.AddForce(new Vector3(50.0f * (VCtoD.x - loverD.transform.position.x), 0.0f, 0.0f));
+                loverC.rigidbody.AddForce(new Vector3(50.0f * (midPoint.x - loverC.transform.position.x), 0.0f, 0.0f));
+                loverD.rigidbody.AddForce(new Vector3(50.0f * (midPoint.x - loverD.transform.position.x), 0.0f, 0.0f));
             }
         }
 	}

@@ -13,7 +13,7 @@ public class SinglePlayerCamera : MonoBehaviour {
 	/// Instance ID of the first camera to start; only that camera adds the full-screen iTween fade.
 	/// Zero means unset. Being static, it keeps its value across scene loads.
 	/// </summary>
-	private static int mainCamera = 0;
+	private static int mainCameraID = 0;
 
 	//camera settings
 	public bool followsYAxis = true;	
@@ -31,11 +31,11 @@ public class SinglePlayerCamera : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		if (mainCamera == 0) {
-			mainCamera = this.GetInstanceID();
+		if (mainCameraID == 0) {
+			mainCameraID = this.GetInstanceID();
 		}
 
-		if (mainCamera == this.GetInstanceID()) {		
+		if (mainCameraID == this.GetInstanceID()) {		
 			iTween.CameraFadeAdd();
 			iTween.CameraFadeFrom(iTween.Hash("amount", 0.5, "time", 2.0f));
 		}
