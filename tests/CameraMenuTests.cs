@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10-17: cameras, view widening, tilt, level 3 cameras, linking, credits and the menus.
+// Cameras, view widening, tilt, level 3 cameras, linking, credits and the menus.
 public class CameraMenuTests {
 
 	static float Fade() {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-5: moving and jumping, pulling the rope, resizing, checkpoints and respawn.
+/// Moving and jumping, pulling the rope, resizing, checkpoints and respawn.
 /// </summary>
 public class PlayTests {
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18-25: music, NPCs, lovers, memories, colour, destroy trigger, rope joints, deep copy.
+/// Music, NPCs, lovers, memories, colour, destroy trigger, rope joints, deep copy.
 /// </summary>
 public class WorldTests {
 
